@@ -1,0 +1,9 @@
+using System;
+
+namespace PeldaTo.Data
+{
+    [Serializable]
+    public class SplineData
+    {
+    }
+}
