@@ -48,7 +48,8 @@ namespace PeldaTo.Tests
         }
 
         private static object Settings(Rigidbody rb) => (rb.drag, rb.angularDrag, rb.mass, rb.freezeRotation,
-            rb.constraints, rb.collisionDetectionMode, rb.centerOfMass, rb.interpolation, rb.maxAngularVelocity);
+            rb.constraints, rb.collisionDetectionMode, rb.centerOfMass, rb.interpolation, rb.maxAngularVelocity,
+            rb.isKinematic, rb.useGravity);
 
         [Test]
         public void ResetPutsEveryGroupBackAtItsRecordedPose()
@@ -68,6 +69,7 @@ namespace PeldaTo.Tests
             old.collisionDetectionMode = CollisionDetectionMode.Continuous;
             old.centerOfMass = new Vector3(0, -1, 0);
             old.interpolation = RigidbodyInterpolation.Interpolate;
+            (old.isKinematic, old.useGravity) = (true, false);
             var settings = Settings(old);
 
             Reset(new[] { Record(withBody, without) }, null);

@@ -83,6 +83,8 @@ namespace PeldaTo
                         var centerOfMass = rb.centerOfMass;
                         var interpolation = rb.interpolation;
                         var maxAngularVelocity = rb.maxAngularVelocity;
+                        var isKinematic = rb.isKinematic;
+                        var useGravity = rb.useGravity;
                         // Immediate destroy is needed because a second Rigidbody cannot be added
                         // while the old one still exists.
                         DestroyImmediate(rb);
@@ -96,6 +98,8 @@ namespace PeldaTo
                         rb.centerOfMass = centerOfMass;
                         rb.interpolation = interpolation;
                         rb.maxAngularVelocity = maxAngularVelocity;
+                        rb.isKinematic = isKinematic;
+                        rb.useGravity = useGravity;
                         // The new body starts asleep, so it stays at the restored pose until
                         // something wakes it.
                         rb.Sleep();

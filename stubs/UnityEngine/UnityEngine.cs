@@ -90,6 +90,9 @@ namespace UnityEngine
         public Vector3 centerOfMass { get; set; }
         public RigidbodyInterpolation interpolation { get; set; }
         public float maxAngularVelocity { get; set; }
+        public bool isKinematic { get; set; }
+        /// <summary>A new body uses gravity, as in Unity.</summary>
+        public bool useGravity { get; set; } = true;
 
         public void Sleep() => m_sleeping = true;
         public bool IsSleeping() => m_sleeping;
