@@ -29,8 +29,7 @@ namespace PeldaTo
             {
                 for (var i = 0; i < m_placementGroups.Length; ++i)
                 {
-                    var group = m_placementGroups[i];
-                    ResetPlacement(group);
+                    ResetPlacement(m_placementGroups[i]);
                 }
             }
 
